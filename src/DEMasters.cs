@@ -1,0 +1,10 @@
+namespace Bralerio.Shared.VMGold.Common
+{
+    public enum DEMasters
+    {
+        Catagory,
+        Department,
+        Designation,
+        Goal
+    }
+}

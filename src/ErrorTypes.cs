@@ -1,0 +1,7 @@
+namespace Bralerio.AppServices.Exception
+{
+    public enum ErrorTypes
+    {
+        Business
+    }
+}
