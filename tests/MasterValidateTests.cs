@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using Bralerio.AppServices.DataAccess.IDAL.VMGold;
 using Xunit;
@@ -14,13 +15,12 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.Tests
         }
 
         [Theory]
-        [InlineData("Department", "DeptName")]
-        [InlineData("Designation", "DesiName")]
-        [InlineData("Goal", "Description")]
-        public void ATakenNameIsRefusedForAnotherRowButNotForItsOwn(string masterName, string nameColumn)
+        [InlineData(typeof(DepartmentMaster), "DeptName")]
+        [InlineData(typeof(DesignationMaster), "DesiName")]
+        [InlineData(typeof(GoalMaster), "Description")]
+        public void ATakenNameIsRefusedForAnotherRowButNotForItsOwn(Type masterType, string nameColumn)
         {
-            IDEMasterDAL master = masterName == "Department" ? new DepartmentMaster(this.fixture.DataLib)
-                : masterName == "Designation" ? new DesignationMaster(this.fixture.DataLib) : (IDEMasterDAL)new GoalMaster(this.fixture.DataLib);
+            IDEMasterDAL master = (IDEMasterDAL)Activator.CreateInstance(masterType, this.fixture.DataLib);
             DataRow row = master.GetMasterRow(0);
             row[nameColumn] = "Taken";
             if (row.Table.Columns.Contains("UserId"))
