@@ -107,9 +107,10 @@ namespace Stubs.SqlServer
         private Procedure Find(string name)
         {
             Procedure procedure = null;
-            if (!this.procedures.TryGetValue(name.Trim().Substring(name.Trim().LastIndexOf('.') + 1).Trim('[', ']'), out procedure))
+            string qualifiedName = name.Trim();
+            if (!this.procedures.TryGetValue(qualifiedName.Substring(qualifiedName.LastIndexOf('.') + 1).Trim('[', ']'), out procedure))
             {
-                throw new InvalidOperationException("Could not find stored procedure '" + name.Trim() + "'.");
+                throw new InvalidOperationException("Could not find stored procedure '" + qualifiedName + "'.");
             }
             return procedure;
         }
