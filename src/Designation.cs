@@ -113,7 +113,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold
 
                 dataLibrary.ExecuteNonQuery(CommandType.StoredProcedure, sqlCommand, dataParameter);
 
-                designationDataRow["DesiID"] = Convert.ToInt16(dataParameter[3].Value);
+                designationDataRow["DesiID"] = Convert.ToInt32(dataParameter[3].Value);
                 saved = true;
 
             }

@@ -1,15 +1,18 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using Xunit;
 
 namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.Tests
 {
     public class DesignationMasterTests : IClassFixture<StandInFixture>
     {
+        private readonly StandInFixture fixture = null;
         private readonly DesignationMaster master = null;
 
         public DesignationMasterTests(StandInFixture fixture)
         {
+            this.fixture = fixture;
             this.master = new DesignationMaster(fixture.DataLib);
         }
 
@@ -26,6 +29,11 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.Tests
 
             Assert.True(this.master.DeleteMaster(manager["DesiID"]));
             Assert.Equal(DBNull.Value, this.master.GetMasterRow(manager["DesiID"])["DesiID"]);
+
+            // A key past a 16-bit integer's range: the stand-in takes an explicit identity value as it is.
+            SqlParameter key = new SqlParameter("@DesiID", SqlDbType.Int) { Value = 40000 };
+            this.fixture.DataLib.ExecuteNonQuery(CommandType.Text, "INSERT INTO dbo.EmployeeDesignation (DesiID, DesiName) VALUES (@DesiID, 'Director')", new IDbDataParameter[] { key });
+            Assert.Equal(40001, this.Save("Officer", "User")["DesiID"]);
         }
 
         private DataRow Save(string name, string privilege)
