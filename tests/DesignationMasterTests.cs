@@ -1,18 +1,19 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using Bralerio.Shared.DataAccess;
 using Xunit;
 
 namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.Tests
 {
     public class DesignationMasterTests : IClassFixture<StandInFixture>
     {
-        private readonly StandInFixture fixture = null;
+        private readonly DataLib dataLib = null;
         private readonly DesignationMaster master = null;
 
         public DesignationMasterTests(StandInFixture fixture)
         {
-            this.fixture = fixture;
+            this.dataLib = fixture.DataLib;
             this.master = new DesignationMaster(fixture.DataLib);
         }
 
@@ -32,7 +33,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.Tests
 
             // A key past a 16-bit integer's range: the stand-in takes an explicit identity value as it is.
             SqlParameter key = new SqlParameter("@DesiID", SqlDbType.Int) { Value = 40000 };
-            this.fixture.DataLib.ExecuteNonQuery(CommandType.Text, "INSERT INTO dbo.EmployeeDesignation (DesiID, DesiName) VALUES (@DesiID, 'Director')", new IDbDataParameter[] { key });
+            this.dataLib.ExecuteNonQuery(CommandType.Text, "INSERT INTO dbo.EmployeeDesignation (DesiID, DesiName) VALUES (@DesiID, 'Director')", new IDbDataParameter[] { key });
             Assert.Equal(40001, this.Save("Officer", "User")["DesiID"]);
         }
 
