@@ -56,20 +56,20 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold
 
         internal bool DeleteMaster(object departmentID)
         {
-            DataTable departmentDataTable = null;
+            DataTable contactDataTable = null;
             bool deleted = false;
             int contactId, deptID = 0;
             try
             {
-                departmentDataTable = dataLibrary.GetDataTable("EXECUTE " + DBSettings.CommonDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDepartmentContactGet " + Convert.ToInt32(departmentID));
-                foreach (DataRow departmentRow in departmentDataTable.Rows)
+                contactDataTable = dataLibrary.GetDataTable("EXECUTE " + DBSettings.CommonDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDepartmentContactGet " + Convert.ToInt32(departmentID));
+                foreach (DataRow contactRow in contactDataTable.Rows)
                 {
-                    deptID = Convert.ToInt32(departmentRow["ContPersID"]);
-                    this.ContactPersonDelete(deptID);
+                    contactId = Convert.ToInt32(contactRow["ContPersID"]);
+                    this.ContactPersonDelete(contactId);
                 }
 
-                contactId = Convert.ToInt32(departmentID);
-                this.DepartmentDelete(contactId);
+                deptID = Convert.ToInt32(departmentID);
+                this.DepartmentDelete(deptID);
 
                 deleted = true;
             }
