@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using System.Data;
 using System.Data.OleDb;
 using System.Data.SqlClient;
@@ -84,7 +83,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold
         internal bool SaveDesignation(DataRow designationDataRow)
         {
             
-            StringBuilder sqlQuery = null;
             bool saved = false;
             int designationID = 0;
 
@@ -126,10 +124,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold
             {
 
                 throw;
-            }
-            finally
-            {
-                sqlQuery = null;
             }
 
             return saved;

@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using System.Data;
 using System.Data.OleDb;
 using System.Data.SqlClient;
@@ -110,7 +109,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold
         }
         internal bool SaveGoal(DataRow goal)
         {
-            StringBuilder sqlQuery = null;
             bool saved = false;
             int goalID = 0;
             IDbDataParameter[] dataParameter = null;
@@ -121,7 +119,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold
             
             try
             {
-                sqlQuery = new StringBuilder();
                 goalID = goal["GoalID"] != System.DBNull.Value ? Convert.ToInt32(goal["GoalID"]) : 0;
                 dataParameter = new SqlParameter[3];
                 errorCollection = new ErrorCollection();
@@ -173,10 +170,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold
             {
 
                 throw;
-            }
-            finally
-            {
-                sqlQuery = null;
             }
 
             return saved;
