@@ -25,7 +25,7 @@ namespace Stubs.SqlServer
                 }
                 else
                 {
-                    this.RunProcedure(new Procedure("", batch), new List<Field>());
+                    this.RunStatement(batch, new List<Field>());
                 }
             }
         }
